@@ -25,7 +25,7 @@ public class ZombiePinScript : MonoBehaviour {
 		showDebug = false;
 		bowlingRoutineScript = (bowlingRoutine)Camera.main.GetComponent("bowlingRoutine");
 		zombie.rigidbody.Sleep();
-		int rNum = Random.Range(1,2);
+		int rNum = Random.Range(1,3);
 		animToPlay = rNum == 1 ? "Idle1" : "Idle2";
 		// A random start point keeps zombies that share a clip out of step with each other.
 		zombie.animation[animToPlay].normalizedTime = Random.value;
@@ -40,6 +40,7 @@ public class ZombiePinScript : MonoBehaviour {
 					array.push(bowlingRoutineScript.femaleTextureIndex[i]);
 				}
 			}
+			bowlingRoutineScript.femaleTextureIndex = (array.ToBuiltin(typeof(int))) as int[];
 		}
 		else {
 			randomTexture = bowlingRoutineScript.maleTextureIndex[Random.Range(0,bowlingRoutineScript.maleTextureIndex.Length)];
@@ -49,8 +50,8 @@ public class ZombiePinScript : MonoBehaviour {
 					array.push(bowlingRoutineScript.maleTextureIndex[k]);
 				}
 			}
-			// The chosen skin is removed from the shared male pool, so later male zombies do not
-			// repeat it. The pool shrinks by one entry per male zombie.
+			// The chosen skin is removed from the shared pool of its sex, as in the female branch, so
+			// later zombies of that sex do not repeat it. Each pool shrinks by one entry per zombie.
 			bowlingRoutineScript.maleTextureIndex = (array.ToBuiltin(typeof(int))) as int[];
 		}
 		
@@ -121,7 +122,7 @@ public class ZombiePinScript : MonoBehaviour {
 	
 	public void doWalk() {
 		canWalk = true;
-		int walkNum = Random.Range(1,4);
+		int walkNum = Random.Range(1,5);
 		if (walkNum == 1) {
 			theWalk = "Walk1";
 			walkSpeed = 0.0125f;
