@@ -18,6 +18,7 @@ public class ZombiePinScript : MonoBehaviour {
 	private string theWalk;
 	private float walkSpeed;
 	private bool headShot;
+	private bool falling;
 	private bool showDebug;
 	private string debugText;
 
@@ -64,8 +65,9 @@ public class ZombiePinScript : MonoBehaviour {
 			zombie.transform.Translate(0,0, bowlingRoutineScript.shootsRemaining <= 0 ? walkSpeed * 3 * - 1 : walkSpeed * -1);
 		}
 		// A pin tilted more than 15 degrees from the alley surface counts as knocked over, but
-		// only while neither shooting nor bowling mode is active.
-		if (Vector3.Angle (zombie.transform.up, GameObject.Find("alleyRoadSurface").transform.up) > 15 && !bowlingRoutineScript.inShootingMode && !bowlingRoutineScript.inBowlingMode) {
+		// only while neither shooting nor bowling mode is active. One fall runs at a time.
+		if (!falling && Vector3.Angle (zombie.transform.up, GameObject.Find("alleyRoadSurface").transform.up) > 15 && !bowlingRoutineScript.inShootingMode && !bowlingRoutineScript.inBowlingMode) {
+			falling = true;
 			StartCoroutine(doFallAnimation(false));
 		}		
 		// Attack starts once the zombie is within 4 units of the camera on z, and only while
@@ -97,7 +99,7 @@ public class ZombiePinScript : MonoBehaviour {
 
 				var zom = Instantiate(zombieRagdoll, zombiePos, zombieRot) as GameObject;
 				zom.name = !isHeadShot ? "zombieFallenRagdoll" + i : "headShotZombie";
-				var zomMesh = GameObject.Find(zom.name + (!isFemale ? "/male_zomb_v" : "/female_zombi_v") + prfabNum);
+				var zomMesh = zom.transform.Find((!isFemale ? "male_zomb_v" : "female_zombi_v") + prfabNum).gameObject;
 				zomMesh.renderer.material.mainTexture = isFemale ? bowlingRoutineScript.zombieFemaleTextures[texNum] : bowlingRoutineScript.zombieMaleTextures[texNum];
 				var newSkinMesh = zom.GetComponentInChildren(typeof( SkinnedMeshRenderer ) ) as SkinnedMeshRenderer;
 				var newBones = newSkinMesh.bones; 
@@ -118,6 +120,7 @@ public class ZombiePinScript : MonoBehaviour {
 				bowlingRoutineScript.audio.Play();
 			}
 		}
+		falling = false;
 	}
 	
 	public void doWalk() {

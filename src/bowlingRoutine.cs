@@ -196,7 +196,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 				UnityEngine.Screen.showCursor = true;
 				this.canMoveBowlingBall = false;
 			}
-			if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Space))
+			if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Space) && this.inBowlingMode)
 			{
 				this.doSwipe(3750f);
 			}
@@ -326,9 +326,9 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 			int num6 = (int)(UnityEngine.Input.mousePosition.x - 16f);
 			int num7 = (int)(UnityEngine.Screen.height - (UnityEngine.Input.mousePosition.y + 16f));
 			this.reticlePos = new UnityEngine.Rect((float)num6, (float)num7, 32f, 32f);
-			if (UnityEngine.Input.GetMouseButtonDown(0) && this.drawReticle)
+			if (UnityEngine.Input.GetMouseButtonDown(0) && this.drawReticle && this.shootsRemaining > 0)
 			{
-				// Ammo is spent on every click, hit or miss.
+				// Ammo is spent on every click, hit or miss, while any is left.
 				this.shootsRemaining--;
 				if (UnityEngine.Physics.Raycast(UnityEngine.Camera.main.ScreenPointToRay(new UnityEngine.Vector3(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y, 0f)), out this.rayHit))
 				{

@@ -167,6 +167,7 @@ public class Transform : Component {
 
 	public Vector3 eulerAngles { set { rotation = Quaternion.Euler(value); } }
 	public Vector3 up { get { return rotation * Vector3.up; } }
+	public Transform Find(string name) { return children.FirstOrDefault(t => t.gameObject.name == name); }
 
 	public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
 	public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(new Vector3(x, y, z)); }

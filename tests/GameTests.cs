@@ -145,6 +145,8 @@ public class GameTests {
 		Assert.Contains("bowlSound", Engine.sounds);
 		Assert.Null(GameObject.Find("arrow(Clone)"));
 		Frames(10);
+		Throw();
+		Assert.Single(Engine.sounds, "bowlSound");
 		Assert.InRange(Ball.transform.position.z, 50, 102);
 		Wait(2);
 		Assert.Equal(10, Camera.main.transform.position.z, 3);
@@ -246,7 +248,9 @@ public class GameTests {
 		var z = walker.position.z;
 		Frames(1);
 		var pace = walker.position.z - z;
-		for (var i = 0; i < 5; i++) Click(sky);
+		for (var i = 0; i < 6; i++) Click(sky);
+		Assert.Equal(0, game.shootsRemaining);
+		Assert.Equal(5, Engine.sounds.Count(s => s == "gunShot"));
 		z = walker.position.z;
 		Frames(1);
 		Assert.Equal(3 * pace, walker.position.z - z, 4);
