@@ -126,13 +126,13 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 		this.zombieFemaleTextures = new UnityEngine.Texture[10];
 		for (int num = 0; num < UnityScript.Lang.Extensions.get_length(this.zombieFemaleTextures); num++)
 		{
-			this.zombieFemaleTextures[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombieFemaleTextures, num)] = (UnityEngine.Texture)UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("zombieFemales/zomb-f_", (object)(num + 1)), typeof(UnityEngine.Texture));
+			this.zombieFemaleTextures[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombieFemaleTextures, num)] = (UnityEngine.Texture)UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("zombieFemales/zomb-f_", num + 1), typeof(UnityEngine.Texture));
 		}
 		// Same layout for the male textures.
 		this.zombieMaleTextures = new UnityEngine.Texture[10];
 		for (int num3 = 0; num3 < UnityScript.Lang.Extensions.get_length(this.zombieMaleTextures); num3++)
 		{
-			this.zombieMaleTextures[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombieMaleTextures, num3)] = (UnityEngine.Texture)UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("zombieMales/zomb-m_", (object)(num3 + 1)), typeof(UnityEngine.Texture));
+			this.zombieMaleTextures[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombieMaleTextures, num3)] = (UnityEngine.Texture)UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("zombieMales/zomb-m_", num3 + 1), typeof(UnityEngine.Texture));
 		}
 		this.hitSounds[0] = this.ballHit00;
 		this.hitSounds[1] = this.ballHit01;
@@ -231,16 +231,15 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 		{
 			// Mouse offset from screen centre, 55 px per world unit, clamped to ±6.6. For example,
 			// a pointer 110 px left of centre puts the ball at x = 2.
-			float num = UnityEngine.Mathf.Clamp((UnityEngine.Screen.width / 2 - UnityEngine.Input.mousePosition.x) / 55f, 6.6f * -1f, 6.6f);
+			float num = UnityEngine.Mathf.Clamp((UnityEngine.Screen.width / 2 - UnityEngine.Input.mousePosition.x) / 55f, -6.6f, 6.6f);
 			UnityEngine.Vector3 position = this.bowlingBall.transform.position;
 			position.x = num;
 			this.bowlingBall.transform.position = position;
 			this.bowlingBall.transform.eulerAngles = new UnityEngine.Vector3(0f, 0f, 0f);
 			if (this.arrow != null)
 			{
-				float x2 = this.bowlingBall.transform.position.x;
 				UnityEngine.Vector3 position4 = this.arrow.transform.position;
-				position4.x = x2;
+				position4.x = this.bowlingBall.transform.position.x;
 				this.arrow.transform.position = position4;
 			}
 		}
@@ -252,7 +251,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 		}
 		// Starts the settle timer once, when the ball reaches the frontmost standing zombie.
 		// doSetPinWait blocks any restart until the count runs.
-		if (this.bowlingBall != null && (double)this.bowlingBall.transform.position.z <= (double)this.zMostForward && !this.doSetPinWait && !this.inShootingMode && !this.gameOver)
+		if (this.bowlingBall != null && this.bowlingBall.transform.position.z <= this.zMostForward && !this.doSetPinWait && !this.inShootingMode && !this.gameOver)
 		{
 			this.doSetPinTime = UnityEngine.Time.time;
 			this.doSetPinWait = true;
@@ -325,7 +324,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 			// while mouse y grows upward.
 			int num6 = (int)(UnityEngine.Input.mousePosition.x - 16f);
 			int num7 = (int)(UnityEngine.Screen.height - (UnityEngine.Input.mousePosition.y + 16f));
-			this.reticlePos = new UnityEngine.Rect((float)num6, (float)num7, 32f, 32f);
+			this.reticlePos = new UnityEngine.Rect(num6, num7, 32f, 32f);
 			if (UnityEngine.Input.GetMouseButtonDown(0) && this.drawReticle && this.shootsRemaining > 0)
 			{
 				// Ammo is spent on every click, hit or miss, while any is left.
@@ -336,9 +335,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 					{
 						if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetProperty(Boo.Lang.Runtime.RuntimeServices.GetProperty(this.rayHit.collider, "gameObject"), "tag"), "HeadShot"))
 						{
-							UnityEngine.AudioSource source = this.audio;
-							UnityEngine.AudioClip[] array = this.headShots;
-							source.PlayOneShot(array[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array, UnityEngine.Random.Range(0, 3))]);
+							this.audio.PlayOneShot(this.headShots[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.headShots, UnityEngine.Random.Range(0, 3))]);
 						}
 						else
 						{
@@ -406,7 +403,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 	{
 		// Hook force starts only once the ball rolls past z = 100 - gripYPercent. With gripY 50
 		// that is z < 50, and the sideways push ranges from -20 to +20 (gripX / 5).
-		if (!this.doSetPinWait && (float)this.bowlingBall.transform.position.z < 100f - this.gripYPercent)
+		if (!this.doSetPinWait && this.bowlingBall.transform.position.z < 100f - this.gripYPercent)
 		{
 			this.bowlingBall.rigidbody.AddForce(this.gripXPercent / 5f, 0f, 0f);
 		}
@@ -416,20 +413,17 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 	{
 		if (this.arrow != null)
 		{
-			bool flag = true;
-			// Each branch compares with true, so it reads as a plain if on hookX against the
-			// centre 31.
-			if (flag == (this.hookX == 31f))
+			if (this.hookX == 31f)
 			{
 				this.gripXPercent = 0f;
 			}
-			else if (flag == (this.hookX < 31f))
+			else if (this.hookX < 31f)
 			{
 				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(767f, 277f, 27f, 50f), this.hookInfoLeft);
 				// Level bar y = 340 - |gripX| * 0.85. A full hook of 100 puts it at y 255.
 				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(763f, this.gripXPercent * -1f * 85f / 100f + 340f, 33f, 4f), this.hookInfoLevel);
 			}
-			else if (flag == (this.hookX > 31f))
+			else if (this.hookX > 31f)
 			{
 				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(767f, 277f, 27f, 50f), this.hookInfoRight);
 				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(763f, this.gripXPercent * 85f / 100f + 340f, 33f, 4f), this.hookInfoLevel);
@@ -440,7 +434,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(this.hookX, this.hookY, 38f, 38f), this.hookGrip);
 			if (this.canMoveBowlingBall)
 			{
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Input.mousePosition.x - 32f, (float)UnityEngine.Screen.height - (UnityEngine.Input.mousePosition.y + 32f), 64f, 64f), this.hand);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Input.mousePosition.x - 32f, UnityEngine.Screen.height - (UnityEngine.Input.mousePosition.y + 32f), 64f, 64f), this.hand);
 			}
 		}
 		if (!this.inShootingMode)
@@ -620,7 +614,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 			// pin.
 			while (num2 >= num3 * -1f)
 			{
-				UnityEngine.Vector3 position3 = new UnityEngine.Vector3(num2, 0f, (float)i);
+				UnityEngine.Vector3 position3 = new UnityEngine.Vector3(num2, 0f, i);
 				if (flag)
 				{
 					this.doMakeWalkers = true;
@@ -675,7 +669,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 						// The rigidbody is put to sleep so a moved standing zombie does not carry
 						// motion into the next roll.
 						this.currZombie.rigidbody.Sleep();
-						this.zMostForward = (int)((position3.z <= (float)this.zMostForward) ? this.zMostForward : position3.z);
+						this.zMostForward = (int)((position3.z <= this.zMostForward) ? this.zMostForward : position3.z);
 					}
 					else
 					{
@@ -683,7 +677,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 						// Fallen slots get an empty inactive placeholder, so the array never holds
 						// a destroyed object and the name checks elsewhere still work.
 						this.currZombie = new UnityEngine.GameObject();
-						this.currZombie.name = Boo.Lang.Runtime.RuntimeServices.op_Addition("zombieFallenRagdoll", (object)num);
+						this.currZombie.name = Boo.Lang.Runtime.RuntimeServices.op_Addition("zombieFallenRagdoll", num);
 						this.currZombie.active = false;
 					}
 				}
