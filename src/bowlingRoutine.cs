@@ -231,16 +231,16 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 		{
 			// Mouse offset from screen centre, 55 px per world unit, clamped to ±6.6. For example,
 			// a pointer 110 px left of centre puts the ball at x = 2.
-			float num = UnityEngine.Mathf.Clamp((UnityEngine.Screen.width / 2 - UnityEngine.Input.mousePosition.x) / 55f, -6.6f, 6.6f);
+			float ballX = UnityEngine.Mathf.Clamp((UnityEngine.Screen.width / 2 - UnityEngine.Input.mousePosition.x) / 55f, -6.6f, 6.6f);
 			UnityEngine.Vector3 position = this.bowlingBall.transform.position;
-			position.x = num;
+			position.x = ballX;
 			this.bowlingBall.transform.position = position;
 			this.bowlingBall.transform.eulerAngles = new UnityEngine.Vector3(0f, 0f, 0f);
 			if (this.arrow != null)
 			{
-				UnityEngine.Vector3 position4 = this.arrow.transform.position;
-				position4.x = this.bowlingBall.transform.position.x;
-				this.arrow.transform.position = position4;
+				UnityEngine.Vector3 arrowPosition = this.arrow.transform.position;
+				arrowPosition.x = this.bowlingBall.transform.position.x;
+				this.arrow.transform.position = arrowPosition;
 			}
 		}
 		// Moves the camera toward the pins once the ball passes z 24. This runs every frame while
@@ -262,14 +262,14 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 			this.doSetPinWait = false;
 			this.strike = false;
 			this.spare = false;
-			int num2 = 0;
+			int fallenCount = 0;
 			for (int num3 = 0; num3 < UnityScript.Lang.Extensions.get_length(this.zombies); num3++)
 			{
 				// Fallen zombies are recognised only by a name containing "zombieFallenRagdoll".
 				// Both placeholders and renamed dead zombies match.
 				if (this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, num3)].name.IndexOf("zombieFallenRagdoll") != -1)
 				{
-					num2++;
+					fallenCount++;
 				}
 			}
 			switch (this.currRoll)
@@ -277,7 +277,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 			case 1:
 				// Ten down on roll 1 is a strike. OnGUI relies on currRoll still being 1 to show
 				// the strike message.
-				if (num2 == 10)
+				if (fallenCount == 10)
 				{
 					this.gameOver = true;
 				}
@@ -287,7 +287,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 				}
 				break;
 			case 2:
-				if (num2 < 10)
+				if (fallenCount < 10)
 				{
 					// doMakeWalkers is set only when a fresh rack is built, so walkers are
 					// launched at most once per rack.
@@ -322,9 +322,9 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 		{
 			// Centres the 32 px reticle on the pointer and flips y, because GUI y grows downward
 			// while mouse y grows upward.
-			int num6 = (int)(UnityEngine.Input.mousePosition.x - 16f);
-			int num7 = (int)(UnityEngine.Screen.height - (UnityEngine.Input.mousePosition.y + 16f));
-			this.reticlePos = new UnityEngine.Rect(num6, num7, 32f, 32f);
+			int reticleX = (int)(UnityEngine.Input.mousePosition.x - 16f);
+			int reticleY = (int)(UnityEngine.Screen.height - (UnityEngine.Input.mousePosition.y + 16f));
+			this.reticlePos = new UnityEngine.Rect(reticleX, reticleY, 32f, 32f);
 			if (UnityEngine.Input.GetMouseButtonDown(0) && this.drawReticle && this.shootsRemaining > 0)
 			{
 				// Ammo is spent on every click, hit or miss, while any is left.
@@ -446,8 +446,8 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 				{
 					if (this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, i)].name.IndexOf("zombieFallenRagdoll") == -1)
 					{
-						int num = i + 1;
-						switch (num)
+						int pinNumber = i + 1;
+						switch (pinNumber)
 						{
 						case 1:
 							UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(58f, 60f, 12f, 12f), this.pinCounterIcon);
@@ -542,7 +542,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 
 	public virtual void setForBowl()
 	{
-		bool flag = false;
+		bool newRack = false;
 		this.inBowlingMode = true;
 		this.hookX = 31f;
 		this.hookY = 281f;
@@ -550,7 +550,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 		this.currRoll++;
 		if (this.currRoll == 1)
 		{
-			flag = true;
+			newRack = true;
 		}
 		// After the game ends, this only swaps every zombie for an empty object and returns before
 		// any ball or arrow is made.
@@ -583,9 +583,9 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 		UnityEngine.Vector3 position2 = new UnityEngine.Vector3(0f, 0f, 75f);
 		UnityEngine.Quaternion rotation2 = UnityEngine.Quaternion.Euler(new UnityEngine.Vector3(0f, 0f, 0f));
 		this.arrow = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.arrowPrefab, position2, rotation2);
-		int num = 1;
-		float num2 = default(float);
-		float num3 = default(float);
+		int pinNumber = 1;
+		float pinX = default(float);
+		float rowHalfWidth = default(float);
 		// On a re-rack this starts at the back row, and each standing pin raises it to its own z.
 		// The ball then triggers the settle timer when it reaches the frontmost remaining zombie.
 		this.zMostForward = -12;
@@ -597,45 +597,45 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 			switch (i)
 			{
 			case 0:
-				num3 = 0f;
+				rowHalfWidth = 0f;
 				break;
 			case -4:
-				num3 = 2.3132f;
+				rowHalfWidth = 2.3132f;
 				break;
 			case -8:
-				num3 = 4.6264f;
+				rowHalfWidth = 4.6264f;
 				break;
 			case -12:
-				num3 = 6.9396f;
+				rowHalfWidth = 6.9396f;
 				break;
 			}
-			num2 = num3;
+			pinX = rowHalfWidth;
 			// Walks from +half-width down to -half-width. At half-width 0 this places exactly one
 			// pin.
-			while (num2 >= num3 * -1f)
+			while (pinX >= rowHalfWidth * -1f)
 			{
-				UnityEngine.Vector3 position3 = new UnityEngine.Vector3(num2, 0f, i);
-				if (flag)
+				UnityEngine.Vector3 pinPosition = new UnityEngine.Vector3(pinX, 0f, i);
+				if (newRack)
 				{
 					this.doMakeWalkers = true;
-					if (this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, num - 1)])
+					if (this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, pinNumber - 1)])
 					{
-						UnityEngine.Object.Destroy(this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, num - 1)].gameObject);
+						UnityEngine.Object.Destroy(this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, pinNumber - 1)].gameObject);
 					}
 					// The integer Random.Range excludes its upper bound, so this yields 1..3. The
 					// nested calls yield 1 or 2, a coin flip between female and male.
-					int num5 = UnityEngine.Random.Range(1, 4);
-					if (num5 == 1)
+					int pinKind = UnityEngine.Random.Range(1, 4);
+					if (pinKind == 1)
 					{
 						this.zombiePin = ((UnityEngine.Random.Range(1, 3) != 1) ? this.zombiePinMale1 : this.zombiePinFemale1);
 					}
-					else if (num5 == 2)
+					else if (pinKind == 2)
 					{
 						this.zombiePin = ((UnityEngine.Random.Range(1, 3) != 1) ? this.zombiePinMale2 : this.zombiePinFemale2);
 					}
 					else
 					{
-						if (num5 == 3)
+						if (pinKind == 3)
 						{
 							this.zombiePin = ((UnityEngine.Random.Range(1, 3) != 1) ? this.zombiePinMale3 : this.zombiePinFemale3);
 						}
@@ -647,11 +647,11 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 						this.femaleTextureIndex[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.femaleTextureIndex, j)] = j;
 						this.maleTextureIndex[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.maleTextureIndex, j)] = j;
 					}
-					this.currZombie = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.zombiePin, position3, UnityEngine.Quaternion.identity);
+					this.currZombie = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.zombiePin, pinPosition, UnityEngine.Quaternion.identity);
 					// The tag comes from the prefab clone's name, and this must run before the
 					// name is overwritten on the next line.
 					this.currZombie.tag = (this.currZombie.name.IndexOf("female") == -1) ? "zombieMale" : "zombieFemale";
-					this.currZombie.name = Boo.Lang.Runtime.RuntimeServices.op_Addition("ZombiePin", num.ToString());
+					this.currZombie.name = Boo.Lang.Runtime.RuntimeServices.op_Addition("ZombiePin", pinNumber.ToString());
 					this.currZombie.transform.Rotate(0f, 180f, 0f);
 					// A fresh rack always has the front pin at z 0.
 					this.zMostForward = 0;
@@ -660,30 +660,30 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 				{
 					// A slot counts as fallen only by its name. Standing zombies keep their slot
 					// number and are moved back to their home spot.
-					if (this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, num - 1)].name.IndexOf("zombieFallenRagdoll") == -1)
+					if (this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, pinNumber - 1)].name.IndexOf("zombieFallenRagdoll") == -1)
 					{
-						this.currZombie = this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, num - 1)];
-						this.currZombie.transform.position = position3;
+						this.currZombie = this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, pinNumber - 1)];
+						this.currZombie.transform.position = pinPosition;
 						this.currZombie.transform.rotation = UnityEngine.Quaternion.identity;
 						this.currZombie.transform.Rotate(0f, 180f, 0f);
 						// The rigidbody is put to sleep so a moved standing zombie does not carry
 						// motion into the next roll.
 						this.currZombie.rigidbody.Sleep();
-						this.zMostForward = (int)((position3.z <= this.zMostForward) ? this.zMostForward : position3.z);
+						this.zMostForward = (int)((pinPosition.z <= this.zMostForward) ? this.zMostForward : pinPosition.z);
 					}
 					else
 					{
-						UnityEngine.Object.Destroy(this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, num - 1)].gameObject);
+						UnityEngine.Object.Destroy(this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, pinNumber - 1)].gameObject);
 						// Fallen slots get an empty inactive placeholder, so the array never holds
 						// a destroyed object and the name checks elsewhere still work.
 						this.currZombie = new UnityEngine.GameObject();
-						this.currZombie.name = Boo.Lang.Runtime.RuntimeServices.op_Addition("zombieFallenRagdoll", num);
+						this.currZombie.name = Boo.Lang.Runtime.RuntimeServices.op_Addition("zombieFallenRagdoll", pinNumber);
 						this.currZombie.active = false;
 					}
 				}
-				this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, num - 1)] = this.currZombie;
-				num++;
-				num2 -= 4.6264f;
+				this.zombies[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(this.zombies, pinNumber - 1)] = this.currZombie;
+				pinNumber++;
+				pinX -= 4.6264f;
 			}
 		}
 		// Resets the camera for the new roll.
