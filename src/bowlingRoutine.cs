@@ -239,7 +239,7 @@ public class bowlingRoutine : UnityEngine.MonoBehaviour
 			if (this.arrow != null)
 			{
 				UnityEngine.Vector3 arrowPosition = this.arrow.transform.position;
-				arrowPosition.x = this.bowlingBall.transform.position.x;
+				arrowPosition.x = ballX;
 				this.arrow.transform.position = arrowPosition;
 			}
 		}
